@@ -215,6 +215,8 @@ public class Data_商店 : MonoBehaviour
 
                     GameObject 武器 = Instantiate(Resources.Load<GameObject>("武器_" + data.单位_武器.ToString()));
                     武器.transform.parent = 动物1data.Data_武器节点;
+                    // Setting the parent keeps the world position, so the weapon is moved onto its node.
+                    武器.transform.localPosition = Vector3.zero;
                     武器.transform.localScale = Vector3.one;
 
                     动物1data.武器 = 武器.GetComponent<SpriteRenderer>();
