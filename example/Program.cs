@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -59,7 +60,7 @@ public static class Program
         Data_商店 商店 = Data_商店.GetMangger;
         string[] 词 = 命令.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         int.TryParse(词.ElementAtOrDefault(1), out int N);
-        float.TryParse(词.ElementAtOrDefault(词.Length - 1), out float X);
+        float.TryParse(词.ElementAtOrDefault(词.Length - 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float X);
         switch (词[0])
         {
             case "animal" when N >= 0 && N < 动物卡片.Length:
