@@ -226,7 +226,7 @@ public static class Program
         GameObject go = 物体(名字);
         (go.tag, go.layer) = (标签, 层);
         var 单位 = go.AddComponent<AI_单位>();
-        (单位.生命值上限, 单位.生命值, 单位.护甲, 单位.速度, 单位.击退抗性) = (生命, 生命, 护甲, 速度, 护甲);
+        (单位.生命值上限, 单位.生命值, 单位.护甲, 单位.速度) = (生命, 生命, 护甲, 速度);
         单位.Data_Rig = go.AddComponent<Rigidbody2D>();
         单位.Data_Rig.drag = 5;
         go.AddComponent<Collider2D>().radius = 0.4f;

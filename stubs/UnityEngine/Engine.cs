@@ -26,7 +26,8 @@ namespace UnityEngine
         /// </summary>
         public static GameObject Prefab(GameObject root, string name = null)
         {
-            scene.RemoveAll(g => Hierarchy(root).Contains(g));
+            List<GameObject> hierarchy = Hierarchy(root);
+            scene.RemoveAll(hierarchy.Contains);
             if (name != null) Resources.prefabs[name] = root;
             return root;
         }
