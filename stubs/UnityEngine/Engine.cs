@@ -38,15 +38,15 @@ namespace UnityEngine
         /// </summary>
         public static void Frame()
         {
-            foreach (MonoBehaviour b in Active<MonoBehaviour>().Where(b => b.awoken && !b.started).ToList())
+            foreach (MonoBehaviour b in Active<MonoBehaviour>().Where(b => b.awoken && !b.started))
             {
                 b.started = true;
                 b.Call("Start");
             }
-            foreach (MonoBehaviour b in Active<MonoBehaviour>().Where(b => b.started).ToList()) b.Call("FixedUpdate");
+            foreach (MonoBehaviour b in Active<MonoBehaviour>().Where(b => b.started)) b.Call("FixedUpdate");
             Physics2D.Step(step);
-            foreach (MonoBehaviour b in Active<MonoBehaviour>().Where(b => b.started).ToList()) b.Call("Update");
-            foreach (Animator a in Active<Animator>().ToList()) a.SendEvents();
+            foreach (MonoBehaviour b in Active<MonoBehaviour>().Where(b => b.started)) b.Call("Update");
+            foreach (Animator a in Active<Animator>()) a.SendEvents();
             foreach (var d in destroys.Where(d => d.due <= Time.time).ToList())
             {
                 destroys.Remove(d);
@@ -57,7 +57,10 @@ namespace UnityEngine
             Time.frameCount++;
         }
 
-        internal static IEnumerable<T> Active<T>() => scene.Where(g => g.activeInHierarchy && !g.destroyed).SelectMany(g => g.components.OfType<T>()).ToList();
+        /// <summary>
+        /// A snapshot of the components of the live, active scene objects, safe to iterate while scripts change the scene.
+        /// </summary>
+        internal static List<T> Active<T>() => scene.Where(g => g.activeInHierarchy && !g.destroyed).SelectMany(g => g.components.OfType<T>()).ToList();
 
         internal static void Load(string name)
         {
@@ -76,7 +79,7 @@ namespace UnityEngine
         internal static void Wake()
         {
             if (loading) return;
-            foreach (MonoBehaviour b in Active<MonoBehaviour>().Where(b => !b.awoken).ToList())
+            foreach (MonoBehaviour b in Active<MonoBehaviour>().Where(b => !b.awoken))
             {
                 b.awoken = true;
                 b.Call("Awake");

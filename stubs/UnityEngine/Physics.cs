@@ -58,7 +58,7 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             foreach (Rigidbody2D body in Engine.Active<Rigidbody2D>()) body.Step(dt);
-            List<Collider2D> colliders = Engine.Active<Collider2D>().ToList();
+            List<Collider2D> colliders = Engine.Active<Collider2D>();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
