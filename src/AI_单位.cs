@@ -136,7 +136,7 @@ public class AI_单位 : MonoBehaviour
             // The timer restarts anywhere from -2 to 2, so the next move comes 1 to 5 seconds
             // later and units do not move in step.
             巡逻时间 = Random.Range(-2.0f, 2.0f);
-            巡逻点 = new Vector2(Mannger_游戏管理器.GetMangger.家园x上限, Random.Range(Mannger_游戏管理器.GetMangger.家园y上限, Mannger_游戏管理器.GetMangger.家园y下限));
+            巡逻点 = new Vector2(Random.Range(Mannger_游戏管理器.GetMangger.家园x上限, Mannger_游戏管理器.GetMangger.家园x下限), Random.Range(Mannger_游戏管理器.GetMangger.家园y上限, Mannger_游戏管理器.GetMangger.家园y下限));
         }
         if (Vector2.Distance(transform.position, 巡逻点) > 1)
         {

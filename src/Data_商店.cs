@@ -160,7 +160,10 @@ public class Data_商店 : MonoBehaviour
         //清除单位框
         for (int i = 0; i < UI_单位框.childCount; i++)
         {
-            Destroy(UI_单位框.GetChild(i).gameObject);
+            // Cards without a weapon were never deployed, so they stay for the next round.
+            Data_商店列表_玩家单位 data = UI_单位框.GetChild(i).GetComponent<Data_商店列表_玩家单位>();
+            if (data == null || data.单位_武器 != 类型_武器.无)
+                Destroy(UI_单位框.GetChild(i).gameObject);
         }
 
 

@@ -149,6 +149,11 @@ public class 游戏测试
         var 卡片 = Assert.Single(Enumerable.Range(0, 商店.UI_单位框.childCount).Select(i => 商店.UI_单位框.GetChild(i).GetComponent<Data_商店列表_玩家单位>()));
         Assert.Equal((类型_动物.绵羊, 类型_武器.石头), (卡片.单位_类型, 卡片.单位_武器));
         Assert.Empty(单位("玩家单位"));
+        点("animal 2", "ok", "start");
+        商店.开始下一波();
+        点("next");
+        Program.运行(1);
+        Assert.Contains(类型_动物.猫咪, Enumerable.Range(0, 商店.UI_单位框.childCount).Select(i => 商店.UI_单位框.GetChild(i).GetComponent<Data_商店列表_玩家单位>().单位_类型));
         商店.属性_波数 = 20;
         商店.开始下一波();
         int 钱 = 商店.属性_金钱;
@@ -223,9 +228,9 @@ public class 游戏测试
             虫.生命值 = 0;
             Program.运行(3);
         }
-        放(Program.刷怪器.敌人3, 动物[1].transform.position + new Vector3(3.5f, 0, 0));
-        float 绵羊生命 = 动物[1].生命值;
-        Assert.True(等到(() => 动物[1].生命值 < 绵羊生命, 4));
+        var 喷口虫 = 放(Program.刷怪器.敌人3, 动物[1].transform.position + new Vector3(3.5f, 0, 0)).GetComponent<AI_单位_喷口虫>();
+        float[] 生命值 = 动物.Select(u => u.生命值).ToArray();
+        Assert.True(等到(() => 喷口虫.目标 != null && 喷口虫.目标.生命值 < 生命值[Array.IndexOf(动物, 喷口虫.目标)], 4));
     }
 
     [Fact]
@@ -261,15 +266,22 @@ public class 游戏测试
     }
 
     [Fact]
-    public void 空闲的小动物往家园x上限巡逻()
+    public void 空闲的小动物在家园x下限和上限之间巡逻()
     {
         部署((0, 0));
         点("drag patrol 0");
+        Program.刷怪器.gameObject.SetActive(false);
         AI_单位 兔子 = 单位("玩家单位")[0];
-        Program.运行(152);
-        Assert.Equal(0, 兔子.巡逻点.x);
-        float x = 兔子.transform.position.x;
-        Program.运行(50);
-        Assert.True(兔子.transform.position.x > x + 1);
+        var 巡逻点 = new System.Collections.Generic.HashSet<float>();
+        var 位置 = new System.Collections.Generic.List<float>();
+        for (int i = 0; i < 20; i++)
+        {
+            Program.运行(150);
+            Assert.InRange(兔子.巡逻点.x, -9, 0);
+            巡逻点.Add(兔子.巡逻点.x);
+            位置.Add(兔子.transform.position.x);
+        }
+        Assert.True(巡逻点.Count > 5);
+        Assert.True(位置.Max() - 位置.Min() > 3);
     }
 }
