@@ -60,11 +60,10 @@ public class AI_武器_投射物 : AI_武器
                 Data_Audio.clip = 音效_攻击[UnityEngine.Random.Range(0, 音效_攻击.Length)];
                 Data_Audio.Play();
             }
-            GameObject obj = Instantiate(投射物, Data.transform.position, Quaternion.identity);
-            AI_子弹 投射物data = obj.GetComponent<AI_子弹>();
+            AI_子弹 投射物data = Instantiate(投射物, Data.transform.position, Quaternion.identity).GetComponent<AI_子弹>();
             // Direction is fixed at launch, so the shot does not follow a target that moves
             // afterwards.
-            投射物data.方向 = (Vector2)(目标.transform.position - Data.transform.position).normalized;
+            投射物data.方向 = (目标.transform.position - Data.transform.position).normalized;
             投射物data.速度 = 10;
             投射物data.高度 = 0.25f;
             // Upward speed grows with distance. Example: 5 units at speed 10 gives 5/10*4-0.25 =
@@ -100,7 +99,7 @@ public class AI_武器_投射物 : AI_武器
             if (目标.生命值 > 0)
             {
                 Data.目标 = 目标;
-                Vector2 dir = (Vector2)(目标.transform.position - Data.transform.position).normalized;
+                Vector2 dir = (目标.transform.position - Data.transform.position).normalized;
                 // Flips the owner's sprite to face the target.
                 if (dir.x > 0)
                 {
@@ -153,7 +152,7 @@ public class AI_武器_投射物 : AI_武器
                 // Only enemies at or left of the attack line can be chosen.
                 if (单位列表[i].transform.position.x <= Mannger_游戏管理器.GetMangger.索敌范围)
                 {
-                    var 获取数据 = 单位列表[i].gameObject.GetComponent<AI_单位>();
+                    var 获取数据 = 单位列表[i].GetComponent<AI_单位>();
 
                     if (获取数据 != null)
                     {

@@ -22,8 +22,6 @@ namespace UnityEngine
             Engine.scene.Add(this);
         }
 
-        public GameObject gameObject => this;
-
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
