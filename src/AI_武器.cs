@@ -18,8 +18,8 @@ public class AI_武器 : MonoBehaviour
     /// Animation event bridge: forwards the event's name as a message to every component on this
     /// object.
     /// </summary>
-    public void 事件(string T)
+    public void 事件(string 消息)
     {
-        gameObject.SendMessage(T);
+        gameObject.SendMessage(消息);
     }
 }

@@ -208,24 +208,24 @@ public class Data_商店 : MonoBehaviour
                 {
                     // The prefab is found by name from the enum text, so the Resources names must
                     // match the enum values.
-                    GameObject 动物1 = Instantiate(Resources.Load<GameObject>("Obj_" + data.单位_类型.ToString()),
+                    GameObject 动物 = Instantiate(Resources.Load<GameObject>("Obj_" + data.单位_类型.ToString()),
                         位置_动物初始位置.position + new Vector3(UnityEngine.Random.Range(-2, 2),
                         UnityEngine.Random.Range(-3, 3),
                         0),
                         Quaternion.identity);
 
-                    var 动物1data = 动物1.GetComponent<AI_单位>();
+                    var 动物data = 动物.GetComponent<AI_单位>();
 
                     GameObject 武器 = Instantiate(Resources.Load<GameObject>("武器_" + data.单位_武器.ToString()));
-                    武器.transform.parent = 动物1data.Data_武器节点;
+                    武器.transform.parent = 动物data.Data_武器节点;
                     // Setting the parent keeps the world position, so the weapon is moved onto its node.
                     武器.transform.localPosition = Vector3.zero;
                     武器.transform.localScale = Vector3.one;
 
-                    动物1data.武器 = 武器.GetComponent<SpriteRenderer>();
+                    动物data.武器 = 武器.GetComponent<SpriteRenderer>();
 
-                    动物1data.属性_动物类型 = data.单位_类型;
-                    动物1data.属性_武器类型 = data.单位_武器;
+                    动物data.属性_动物类型 = data.单位_类型;
+                    动物data.属性_武器类型 = data.单位_武器;
                 }
             }
         }
