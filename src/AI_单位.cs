@@ -121,7 +121,7 @@ public class AI_单位 : MonoBehaviour
     }
     private void FixedUpdate()
     {
-        // The bar follows the facing sign, likely flipping it back when the unit is mirrored.
+        // The bar takes the unit's facing sign, which cancels the mirroring it inherits as a child.
         生命值条.transform.localScale = new Vector3(transform.localScale.x * 0.01f, 0.01f, 0.01f);
         if (生命值 > 0)
             if (目标 == null)

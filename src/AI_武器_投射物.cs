@@ -49,7 +49,7 @@ public class AI_武器_投射物 : AI_武器
     }
 
     /// <summary>
-    /// Fires the projectile. Once per attack animation, since it is called from outside this class.
+    /// Fires the projectile. The attack animation's event calls it, once per attack.
     /// </summary>
     public virtual void 伤害()
     {
